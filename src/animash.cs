@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class animash : MonoBehaviour
+{
+    /// <summary>
+    /// Only writes a log line; it has no other effect.
+    /// </summary>
+    public void asdf()
+    {
+        Debug.Log("ASDF");
+    }
+}
