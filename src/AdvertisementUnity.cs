@@ -34,9 +34,11 @@ public class AdvertisementUnity : MonoBehaviour
 
     public void ShowBanner()
     {
+        Advertisement.Banner.Show(bannerPlacement);
     }
 
     public void HideBanner()
     {
+        Advertisement.Banner.Hide();
     }
 }

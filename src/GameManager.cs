@@ -94,9 +94,8 @@ public class GameManager : MonoBehaviour
     }
     public void DisableClock()
     {
-        // StopCoroutine with a new enumerator does not match the running one, so the tick chain
-        // keeps going.
-        StopCoroutine(ClockTime(0.5f));
+        // The clock is this manager's only coroutine.
+        StopAllCoroutines();
     }
 
     /// <summary>

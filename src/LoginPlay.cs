@@ -45,7 +45,7 @@ public class LoginPlay : MonoBehaviour
     public GameObject progressGO;
 
     public PlayDataSave saveData;
-    public PlayStats statsPlay;
+    public PlayFabPlayerStats statsPlay;
 
     public string playfabId;
     public string strDisplayName;
@@ -400,7 +400,7 @@ public class LoginPlay : MonoBehaviour
 
     private void OnGetAccountInfoSucess(GetAccountInfoResult resultData)
     {
-        statsPlay.SaveStats(GameManager.instance.VarSaves[19]);
+        statsPlay.SaveStats("Ranking", GameManager.instance.VarSaves[19]);
 
         playfabId = resultData.AccountInfo.PlayFabId;
         GameManager.instance.ID = playfabId;
@@ -409,7 +409,7 @@ public class LoginPlay : MonoBehaviour
         GameManager.instance.Nickname = strDisplayName;
         Email = resultData.AccountInfo.PrivateInfo.Email;
 
-        statsPlay.GetStatistics();
+        statsPlay.GetStats("Ranking");
 
     }
 

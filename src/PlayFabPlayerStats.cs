@@ -80,7 +80,8 @@ public class PlayFabPlayerStats : MonoBehaviour
     {
         var request = new GetLeaderboardRequest();
         request.StartPosition = 0;
-        request.StatisticName = "Obj";
+        request.StatisticName = "Ranking";
+        PlayFabClientAPI.GetLeaderboard(request, OnLeaderboardSuccess, OnPlayFabError);
     }
 
     private void OnLeaderboardSuccess(GetLeaderboardResult obj)

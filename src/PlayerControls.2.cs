@@ -41,7 +41,7 @@ public class PlayerControls : MonoBehaviour
 
     private BoxCollider collPlayer;
 
-    public PlayStats stats;
+    public PlayFabPlayerStats stats;
 
     public static PlayerControls instance;
     
@@ -71,7 +71,7 @@ public class PlayerControls : MonoBehaviour
         // stats are read from them.
         ativar = false;
         player.maxHealth = GameManager.instance.VarSaves[0];
-        player.energia = GameManager.instance.VarSaves[1];
+        player.maxEnergia = GameManager.instance.VarSaves[1];
         player.damage = GameManager.instance.VarSaves[2];
 
         heroiPowers = GameObject.FindWithTag("Player");
@@ -197,7 +197,7 @@ public class PlayerControls : MonoBehaviour
 
                     ZPlayerPrefs.SetInt("Ranking", GameManager.instance.VarSaves[19]);
                     
-                    stats.SaveStats(GameManager.instance.VarSaves[19]);
+                    stats.SaveStats("Ranking", GameManager.instance.VarSaves[19]);
                 }
 
             }

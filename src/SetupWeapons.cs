@@ -4,6 +4,11 @@ public class SetupWeapons : MonoBehaviour
 {
     public GameObject[] weapons;
 
+    void Start()
+    {
+        SetWeapons();
+    }
+
     void SetWeapons()
     { 
         // A stored 0 hides both weapons, 1 shows only the first and 2 shows only the second. Other

@@ -1,4 +1,4 @@
-using Funcoes;
+using static Funcoes;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
