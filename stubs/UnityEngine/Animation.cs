@@ -35,6 +35,7 @@ namespace UnityEngine
     {
         public StateMachineBehaviour behaviour;
         public Func<Animator, bool> condition;
+        public string clip;
     }
 
     public struct AnimatorStateInfo { }
@@ -63,21 +64,28 @@ namespace UnityEngine
             return this;
         }
 
-        /// <summary>Host API: a state, current while its condition is the first that holds.</summary>
-        public Animator AddState(StateMachineBehaviour behaviour, Func<Animator, bool> condition)
+        /// <summary>Host API: a state, current while its condition is the first that holds; its
+        /// clip, when named, plays over and over while it is current.</summary>
+        public Animator AddState(StateMachineBehaviour behaviour, Func<Animator, bool> condition, string clip = null)
         {
-            states.Add(new AnimatorState { behaviour = behaviour, condition = condition });
+            states.Add(new AnimatorState { behaviour = behaviour, condition = condition, clip = clip });
             return this;
         }
 
         /// <summary>Host API: the name of the state's behaviour, or "" when none.</summary>
-        public string CurrentState => current?.behaviour.GetType().Name ?? "";
+        public string CurrentState => current?.behaviour?.GetType().Name ?? "";
         /// <summary>Host API: whether the clip of this trigger is playing.</summary>
         public bool IsPlaying(string trigger) => playing.Keys.Any(c => c.trigger == trigger);
 
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetBool(string name, bool value) => bools[name] = value;
+        /// <summary>A clip keyed by the bool starts when it turns on.</summary>
+        public void SetBool(string name, bool value)
+        {
+            bool was = GetBool(name);
+            bools[name] = value;
+            if (value && !was) Play(name);
+        }
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void ResetTrigger(string name) => bools[name] = false;
 
@@ -85,6 +93,11 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             bools[name] = true;
+            Play(name);
+        }
+
+        void Play(string name)
+        {
             AnimationClip clip = clips.FirstOrDefault(c => c.trigger == name);
             if (clip != null && !playing.ContainsKey(clip)) playing[clip] = 0f;
         }
@@ -109,11 +122,12 @@ namespace UnityEngine
             AnimatorState next = states.FirstOrDefault(s => s.condition(this));
             if (next != current)
             {
-                current?.behaviour.OnStateExit(this, default, 0);
+                current?.behaviour?.OnStateExit(this, default, 0);
                 current = next;
-                current?.behaviour.OnStateEnter(this, default, 0);
+                current?.behaviour?.OnStateEnter(this, default, 0);
             }
-            current?.behaviour.OnStateUpdate(this, default, 0);
+            current?.behaviour?.OnStateUpdate(this, default, 0);
+            if (current?.clip != null) Play(current.clip);
         }
     }
 

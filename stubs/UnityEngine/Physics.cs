@@ -234,23 +234,26 @@ namespace UnityEngine
                 }
             var before = touching;
             touching = now;
+            var sent = new HashSet<(GameObject, GameObject, string)>();
             foreach (var (a, b) in now)
             {
                 bool first = !before.Contains((a, b));
-                if (a.isTrigger || b.isTrigger) Send(a, b, first ? "OnTriggerEnter" : "OnTriggerStay", (x, y) => y);
+                if (a.isTrigger || b.isTrigger) Send(a, b, first ? "OnTriggerEnter" : "OnTriggerStay", sent, (x, y) => y);
                 else if (first && (a.attachedRigidbody != null || b.attachedRigidbody != null))
-                    Send(a, b, "OnCollisionEnter", (x, y) => new Collision { collider = y });
+                    Send(a, b, "OnCollisionEnter", sent, (x, y) => new Collision { collider = y });
             }
             foreach (var (a, b) in before.Where(p => !now.Contains(p)))
                 if ((a.isTrigger || b.isTrigger) && a && b && a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
-                    Send(a, b, "OnTriggerExit", (x, y) => y);
+                    Send(a, b, "OnTriggerExit", sent, (x, y) => y);
         }
 
-        static void Send(Collider a, Collider b, string message, Func<Collider, Collider, object> arg)
+        /// <summary>Messages go to the scripts of both objects; an object with several colliders
+        /// hears each message about the same object once a step.</summary>
+        static void Send(Collider a, Collider b, string message, HashSet<(GameObject, GameObject, string)> sent, Func<Collider, Collider, object> arg)
         {
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
-                if (!self || !other || !self.gameObject.activeInHierarchy) continue;
+                if (!self || !other || !self.gameObject.activeInHierarchy || !sent.Add((self.gameObject, other.gameObject, message))) continue;
                 foreach (var mb in self.GetComponents<MonoBehaviour>()) Engine.Call(mb, message, arg(self, other), true);
             }
         }
