@@ -178,7 +178,7 @@ public static class Program
             var fields = c.GetType().Assembly == typeof(Engine).Assembly && !(c is Animator)
                 ? Enumerable.Empty<string>()
                 : Fields(c.GetType(), c).Select(f => $"{f.Name}={Format(f.GetValue(c), 0)}");
-            string state = c is Animator a ? $" state {a.CurrentState}" : "";
+            string state = c is Animator a && a.CurrentState != "" ? $" in {a.CurrentState}" : "";
             text.AppendLine($"  {c.GetType().Name}{state}: {string.Join(", ", fields)}".TrimEnd(' ', ':'));
         }
         return text.ToString().TrimEnd();

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests : World
+{
+    [Fact]
+    public void StartUpWritesDefaultsAndLoadsThem()
+    {
+        Assert.Equal(100, GameManager.instance.VarSaves[0]);
+    }
+}
