@@ -431,16 +431,14 @@ public static class Scenes
         var nick = Obj("NickNamePanel", window, false);
         var displayName = Field("Displayname", nick);
         Btn("ConfirmDisplayNameButton", nick, login.SetGuestDisplayName);
-        var bar = Obj("ProgressBar", window);
+        // Outside the login window, as LoginPlay's auto-login at Start animates it with the window shut.
+        var bar = Obj("ProgressBar", canvasGo);
         var progress = Obj("Progress", bar, false);
         var progressView = Add<ProgressBarView>(bar, ("label", Label("ProgressLabel", bar)), ("bar", Img("ProgressFill", progress)));
 
-        var game = Obj("GamePanel", canvasGo, false);
-        var remember = Add<Toggle>(Obj("RememberMe", game));
-        Add<LoggedInWindowView>(game, ("RememberMe", remember));
-        Btn("ContinueButton", game, start.LoginRanking);
-
+        // The main menu is LoginPlay's game panel too: shown after a login, hidden by an unlink.
         var menuLog = Obj("MenuLog", canvasGo, false);
+        Add<LoggedInWindowView>(menuLog, ("RememberMe", Add<Toggle>(Obj("RememberMe", menuLog))));
         var play = Btn("PlayButton", menuLog, start.StartScene);
         Btn("OptionsButton", menuLog, start.BTEnableOptions);
         Btn("ProfileButton", menuLog, start.BTEnableProfile);
@@ -502,7 +500,7 @@ public static class Scenes
         {
             ("Displayname", displayName), ("NickNameGO", nick), ("userNameInfo", Label("UserName", profileInfo)), ("LevelInfo", Label("LevelInfo", profileInfo)),
             ("RegUsername", regUser), ("RegEmail", regEmail), ("RegPassword", regPassword), ("LogEmail", logEmail), ("LogPassword", logPassword),
-            ("RegisterPanel", register), ("LoginPanel", loginPanel), ("LoginWindow", window), ("RecoveryPanel", recovery), ("GamePanel", game),
+            ("RegisterPanel", register), ("LoginPanel", loginPanel), ("LoginWindow", window), ("RecoveryPanel", recovery), ("GamePanel", menuLog),
             ("changeUsername", changeName), ("changePassword", changePassword), ("txtInfoChange", changeInfo), ("ProgressBar", progressView),
             ("progressGO", progress), ("saveData", services.GetComponent<PlayDataSave>()), ("statsPlay", stats)
         }) Engine.Wire(login, field, value);
