@@ -506,14 +506,21 @@ public static class Scenes
         }) Engine.Wire(login, field, value);
     }
 
-    static void Gameplay()
+    /// <summary>What both fighting scenes hold: ground and walls, services, HUD, player, orbs
+    /// and the enemy prefabs.</summary>
+    static Transform[] Arena(out GameObject hud, out GameObject player, out Transform[] fireHeads, out Transform[] elites)
     {
         World();
         var services = Services(false);
-        var hud = Hud();
-        var player = Player(hud, services);
+        hud = Hud();
+        player = Player(hud, services);
         Orbs();
-        var zombies = EnemyPrefabs(out var heads, out var elites);
+        return EnemyPrefabs(out fireHeads, out elites);
+    }
+
+    static void Gameplay()
+    {
+        var zombies = Arena(out var hud, out _, out var heads, out var elites);
 
         var spawner = Obj("Spawner");
         Add<Spawning>(spawner);
@@ -584,12 +591,7 @@ public static class Scenes
 
     static void Level1()
     {
-        World();
-        var services = Services(false);
-        var hud = Hud();
-        var player = Player(hud, services);
-        Orbs();
-        var zombies = EnemyPrefabs(out _, out _);
+        var zombies = Arena(out _, out var player, out _, out _);
         var bossHud = Obj("BossHud");
         Add<Canvas>(bossHud);
         Add<HpBoss>(Img("HpBossBar", bossHud).gameObject);
