@@ -100,10 +100,10 @@ public class BossZombie : MonoBehaviour
             //morte
             if (enemy.health <= 0)
             {
-                // Saved totals are updated before the level, experience and score displays read
-                // them.
-                ZPlayerPrefs.SetInt("Score", ZPlayerPrefs.GetInt("Score") + score);//soma o score
-                ZPlayerPrefs.SetInt("Current_Exp", ZPlayerPrefs.GetInt("Current_Exp") + exp);
+                // Score and experience are added where the level, experience and score displays
+                // read them.
+                GameManager.instance.score += score;//soma o score
+                GameManager.instance.VarSaves[9] += exp;
                 LevelSetup.SetupLevel();
                 ExpSetup.SetupEXP();
                 setupScore.CustomUpdate();

@@ -83,7 +83,7 @@ public class DamageUpChar : MonoBehaviour
             // left, because CustomUpdate runs afterwards.
             ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpDamage);
             CustomUpdate();
-            GameManager.instance.SetarVariavel();
+            GameManager.instance.SetarZPlayerPrefs();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Damage", ZPlayerPrefs.GetInt("Damage").ToString());

@@ -94,7 +94,7 @@ public class EnergyUpChar : MonoBehaviour
             ZPlayerPrefs.SetInt("UpEnergy", ZPlayerPrefs.GetInt("UpEnergy") + 1);
             ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpEnergy);
             CustomUpdate();
-            GameManager.instance.SetarVariavel();
+            GameManager.instance.SetarZPlayerPrefs();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Max_Energy", ZPlayerPrefs.GetInt("Max_Energy").ToString());

@@ -82,7 +82,7 @@ public class HealthUpChar : MonoBehaviour
             // Adds the cost of the current level to Diamond before the level display is refreshed.
             ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpHealth);
             CustomUpdate();
-            GameManager.instance.SetarVariavel();
+            GameManager.instance.SetarZPlayerPrefs();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Max_Health", ZPlayerPrefs.GetInt("Max_Health").ToString());               

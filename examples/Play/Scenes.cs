@@ -158,8 +158,13 @@ public static class Scenes
     static void World()
     {
         Box(Tagged(Obj("Ground"), "Solo"), 80, 1, 80, false, -0.5f);
+        // The player's shots look for "Paredes", enemy fireballs for "Parede": each wall has both.
         foreach (var (name, x, z, sx, sz) in new[] { ("WallNorth", 0f, 30f, 60f, 1f), ("WallSouth", 0f, -30f, 60f, 1f), ("WallEast", 30f, 0f, 1f, 60f), ("WallWest", -30f, 0f, 1f, 60f) })
-            Box(Tagged(Obj(name, null, true, x, 0, z), "Paredes"), sx, 6, sz, false, 3);
+        {
+            var wall = Tagged(Obj(name, null, true, x, 0, z), "Paredes");
+            Box(wall, sx, 6, sz, false, 3);
+            Box(Tagged(Obj(name + "Face", wall), "Parede"), sx, 6, sz, true, 3);
+        }
         Box(Tagged(Obj("Bush", null, true, -12, 0, 12), "Plantas"), 2, 2, 2, false, 1);
     }
 
@@ -248,11 +253,11 @@ public static class Scenes
     /// <summary>The player with its camera and its three spells.</summary>
     static GameObject Player(GameObject hud, GameObject services)
     {
-        var player = Tagged(Obj("Player"), "Player");
+        var player = Tagged(Obj("Player", null, true, 0, 1, 0), "Player");
         Add<CharacterController>(player);
-        Box(player, 1, 2, 1, false, 1);
+        Box(player, 1, 2, 1);
         var deathClip = Clips(player, ("Death", 1f, At((0.5f, "MusicSFX"))));
-        var weapons = new[] { Obj("Weapon1", player, true, 0.3f, 1, 0.3f), Obj("Weapon2", player, true, -0.3f, 1, 0.3f) };
+        var weapons = new[] { Obj("Weapon1", player, true, 0.3f, 0, 0.3f), Obj("Weapon2", player, true, -0.3f, 0, 0.3f) };
         Add<SetupWeapons>(player, ("weapons", weapons));
         Image HudImage(string name) => hud.transform.Find(name).GetComponent<Image>();
         GameObject HudObject(string name) => hud.transform.Find(name).gameObject;
@@ -264,7 +269,7 @@ public static class Scenes
         Add<PlayerMovement>(player, ("horizontalInputName", "Horizontal"), ("verticalInputName", "Vertical"), ("movementSpeed", 7f),
             ("jumpFallOff", new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.5f, 0))), ("jumpMultiplier", 10f), ("jumpKey", KeyCode.Space));
 
-        var cam = Tagged(Obj("Main Camera", player, true, 0, 1.6f, 0), "MainCamera");
+        var cam = Tagged(Obj("Main Camera", player, true, 0, 0.6f, 0), "MainCamera");
         var camera = Add<Camera>(cam);
         Add<PlayerLook>(cam, ("playerBody", player.transform));
         Add<CameraShake>(cam);
@@ -275,7 +280,7 @@ public static class Scenes
         Add<Combustion>(circle);
         Add<SpecialRayCast>(cam, ("spawnerEspecial", Prefab(circle)), ("position", aim), ("Cam", camera));
 
-        var shot = Obj("PlayerFireball");
+        var shot = Tagged(Obj("PlayerFireball"), null, "Ignore Raycast");
         Sphere(shot, 0.2f, false);
         Body(shot);
         Add<PlasmaShot>(shot, ("Explosion", Effect("Explosion")), ("ExplosionMenor", Effect("ExplosionMenor")));
@@ -570,13 +575,13 @@ public static class Scenes
         Sphere(spell, 0.2f, false);
         Body(spell);
         Prefab(spell);
-        var old = Obj("OldPlayer", null, true, 40, 0, 0);
+        var old = Obj("OldPlayer", null, true, 40, 1, 0);
         Add<CharacterController>(old);
         Body(old, false);
         Clips(old, ("Spell", 0.4f, At((0.2f, "SpellAttack"))), ("Hit", 0.3f, None));
         Add<PlayerController>(old, ("_screenHeartbeat", new[] { Obj("OldHeartbeat1", ui), Obj("OldHeartbeat2", ui), Obj("OldHeartbeat3", ui) }),
             ("_animScreenHeartbeat", Obj("OldAnimHeartbeat", ui, false)), ("_spell", spell.GetComponent<Rigidbody>()),
-            ("SpawnMagic", Obj("OldSpawnMagic", old, true, 0, 1, 1)), ("_lifeBar", Img("OldLifeBar", ui)), ("_lifePower", Img("OldPowerBar", ui)),
+            ("SpawnMagic", Obj("OldSpawnMagic", old, true, 0, 0, 1)), ("_lifeBar", Img("OldLifeBar", ui)), ("_lifePower", Img("OldPowerBar", ui)),
             ("_messageBarLifeTxt", Label("OldLifeMessage", ui)), ("_messageBarPowerTxt", Label("OldPowerMessage", ui)));
         Sphere(Tagged(Obj("PowerOrb", null, true, 40, 1, 6), "OrbPower"), 0.5f, true);
         Sphere(Tagged(Obj("LifeOrb", null, true, 40, 1, -6), "OrbLife"), 0.5f, true);

@@ -100,12 +100,13 @@ namespace UnityEngine
         internal override (Vector3, Vector3) Box() => (Centre - Vector3.one * radius, Centre + Vector3.one * radius);
     }
 
-    /// <summary>A collider standing on a ground plane at y = 0.</summary>
+    /// <summary>A collider standing on a ground plane at y = 0; the object sits at its centre.</summary>
     public class CharacterController : Collider
     {
         public float slopeLimit = 45f;
         public float height = 2f;
         public float radius = 0.5f;
+        public Vector3 center;
         [NonSerialized] float fallSpeed;
 
         public bool isGrounded { get; private set; }
@@ -113,18 +114,18 @@ namespace UnityEngine
 
         internal override (Vector3, Vector3) Box()
         {
-            Vector3 p = transform.position;
-            return (p - new Vector3(radius, 0, radius), p + new Vector3(radius, height, radius));
+            Vector3 c = transform.position + center, half = new Vector3(radius, height / 2, radius);
+            return (c - half, c + half);
         }
 
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 p = transform.position + motion;
             collisionFlags = motion.x != 0 || motion.z != 0 ? CollisionFlags.Sides : CollisionFlags.None;
-            isGrounded = p.y <= 0f;
+            isGrounded = p.y + center.y - height / 2 <= 0f;
             if (isGrounded)
             {
-                p.y = 0f;
+                p.y = height / 2 - center.y;
                 collisionFlags |= CollisionFlags.Below;
             }
             transform.position = p;
