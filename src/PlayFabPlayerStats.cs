@@ -63,11 +63,13 @@ public class PlayFabPlayerStats : MonoBehaviour
             if (eachStat.StatisticName == "Ranking")
             {
                 ZPlayerPrefs.SetInt("Ranking", eachStat.Value);
+                GameManager.instance.VarSaves[19] = eachStat.Value;
                 SetRankingUi.CustomUpdate();
             }
             if(eachStat.StatisticName == "Diamond")
             {
                 ZPlayerPrefs.SetInt("Diamond", eachStat.Value);
+                GameManager.instance.VarSaves[4] = eachStat.Value;
                 SetDiamondUI.instance.CustomUpdate();
             }
             
