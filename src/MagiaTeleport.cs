@@ -56,6 +56,8 @@ public class MagiaTeleport : MonoBehaviour
         // GetComponentInParent also checks the spawned object itself.
         Rigidbody _Shooter = _TelBola.GetComponentInParent<Rigidbody>();
         _Shooter.AddForce(Camera.main.transform.forward * 1000);
+        // The spell is spent: the charge starts again from zero.
+        ValorTeleportCharge = 0;
     }
 
     private void StopEffect()
@@ -73,6 +75,9 @@ public class MagiaTeleport : MonoBehaviour
         else if (ValorTeleportCharge >= 100)
         {
             ValorTeleportCharge = 100;
+            // Full again: the spell and its button can be used once more.
+            Ativar = false;
+            GameObject.Find("Magic Defense").GetComponent<Button>().interactable = true;
             // With no arguments this cancels every pending Invoke on this behaviour.
             CancelInvoke();
         }

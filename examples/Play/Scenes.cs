@@ -293,7 +293,8 @@ public static class Scenes
         Body(ball);
         var teleport = Obj("TeleportHand", cam);
         Clips(teleport, ("Teleport", 0.6f, At((0.2f, "SpawnTel"), (0.5f, "StopEffect"))));
-        Add<MagiaTeleport>(teleport, ("chargeshooter", Obj("TeleportCharge", teleport, false)), ("spawnTeleport", Prefab(ball)), ("spawnPoint", Obj("TeleportSpawn", teleport, true, 0, 0, 1)));
+        var magic = Add<MagiaTeleport>(teleport, ("chargeshooter", Obj("TeleportCharge", teleport, false)), ("spawnTeleport", Prefab(ball)), ("spawnPoint", Obj("TeleportSpawn", teleport, true, 0, 0, 1)));
+        hud.transform.Find("Magic Defense").GetComponent<Button>().onClick.AddListener(magic.TeleportOn);
 
         var fire = Obj("CircleHand", cam);
         Clips(fire, ("Especial", 0.8f, At((0.3f, "SpawnEspecial"), (0.7f, "StopEffect"))));
@@ -320,7 +321,8 @@ public static class Scenes
         var grave = Obj("Lapide");
         Clips(grave, ("Die", 1f, None));
         Add<lapideOFF>(grave);
-        Add<EnemyDamage>(enemy, ("_anim", brain), ("_colisor", enemy.GetComponent<BoxCollider>()), ("particleMorte", Effect("ParticleMorte")),
+        // The body stays down for timeLapide seconds, then the grave takes its place.
+        Add<EnemyDamage>(enemy, ("_anim", brain), ("_colisor", enemy.GetComponent<BoxCollider>()), ("timeLapide", 6f),
             ("vida_BARRA", Img("LifeBarFill", lifeCanvas)), ("_canvasBarLife", lifeCanvas), ("Lapide", Prefab(grave)),
             ("orignal", skin.sharedMaterial.mainTexture), ("newChange", new Texture("Hit")), ("render", skin), ("score", score), ("exp", exp));
         return enemy;
@@ -357,7 +359,10 @@ public static class Scenes
 
         var golem = Enemy("Golem", 40, 60, "Fallow", 3f, "GolemAttack",
             ("GolemAttack", 2f, At((0.1f, "Ativar"), (0.2f, "SoundFXAttack"), (0.6f, "CollOn"), (0.8f, "SoundFXAttack2"), (1f, "CollOff"))));
+        // A golem bursts into particles; its grave is raised a second later.
         Engine.Wire(golem.GetComponent<EnemyDamage>(), "isGolem", true);
+        Engine.Wire(golem.GetComponent<EnemyDamage>(), "particleMorte", Effect("ParticleMorte"));
+        Engine.Wire(golem.GetComponent<EnemyDamage>(), "timeLapide", 1f);
         Add<AtivarTrailsGolem>(golem, ("trail1", Obj("Trail1", golem, false)), ("trail2", Obj("Trail2", golem, false)));
         var fist = Weapon(golem, "GolemFist", "WeaponGolem").GetComponent<BoxCollider>();
         fist.enabled = false;
