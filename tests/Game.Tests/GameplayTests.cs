@@ -189,7 +189,7 @@ public class GameplayTests : World
         Do("wait 11");
         Assert.Equal(1f, Fill("TeleportBar"));
         float energy = P.energia;
-        Do("key T");
+        Do("click Magic Defense");
         Assert.Equal(energy - 30f, P.energia, 3);
     }
 
