@@ -87,7 +87,6 @@ namespace UnityEngine
             if (value && !was) Play(name);
         }
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void ResetTrigger(string name) => bools[name] = false;
 
         /// <summary>Starts the trigger's clip; a trigger set while its clip plays is ignored.</summary>
         public void SetTrigger(string name)
@@ -184,7 +183,6 @@ namespace UnityEngine.AI
         [NonSerialized] Vector3? target;
 
         public Vector3 destination => target ?? transform.position;
-        public bool hasPath => target.HasValue;
         public float remainingDistance => target.HasValue ? Flat(target.Value - transform.position).magnitude : 0f;
 
         public bool SetDestination(Vector3 position)

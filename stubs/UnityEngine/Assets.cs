@@ -77,7 +77,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
         [NonSerialized] double startedAt = -1;
 

@@ -144,7 +144,6 @@ namespace UnityEngine
         internal static void Forget() => values = null;
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
         public static void SetInt(string key, int value) => Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
         public static void SetFloat(string key, float value) => Values[key] = "f" + value.ToString(CultureInfo.InvariantCulture);
         public static void SetString(string key, string value) => Values[key] = "s" + value;
@@ -167,7 +166,6 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName) => names.Where(p => p.Value == layerName).Select(p => p.Key).DefaultIfEmpty(-1).First();
         public static string LayerToName(int layer) => names.TryGetValue(layer, out var n) ? n : "";
-        public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
     }
 
     public class AsyncOperation : YieldInstruction
