@@ -14,20 +14,6 @@ public class GameplayTests : World
     static GameManager Gm => GameManager.instance;
     static Transform Body => PlayerControls.instance.transform;
 
-    /// <summary>Sets saved values while in the menu, then starts offline play.</summary>
-    static void EnterGameplay(params (int slot, int value)[] saves)
-    {
-        Do("click OfflineButton");
-        foreach (var (slot, value) in saves) Gm.VarSaves[slot] = value;
-        Do("click PlayButton", "wait 1");
-    }
-
-    /// <summary>Wave 0: zombie, runner, golem, shaman; wave 1: fire head; wave 2: golem, green shaman.</summary>
-    static Transform Prefab(int wave, int index) => Find<SpawnerMobs>("Spawner").waves[wave].enemy[index];
-
-    static GameObject Spawn(int wave, int index, float x, float z) =>
-        Object.Instantiate(Prefab(wave, index), new Vector3(x, 0, z), Quaternion.identity).gameObject;
-
     /// <summary>Puts an enemy in the fireball spell's aim and waits until the spell has killed it.</summary>
     static EnemyDamage Kill(int wave, int index)
     {
@@ -61,8 +47,6 @@ public class GameplayTests : World
         Do("hold Horizontal 0", "move Player 0 0 -20");
         return spawner;
     }
-
-    static bool Playing(string music) => System.Array.Find(AudioManager.instance.music, s => s.name == music).source.isPlaying;
 
     static float Fill(string image) => Find<Image>(image).fillAmount;
 

@@ -28,6 +28,24 @@ public abstract class World : IDisposable
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
+    /// <summary>Sets saved values while in the menu, then starts offline play.</summary>
+    protected static void EnterGameplay(params (int slot, int value)[] saves)
+    {
+        Do("click OfflineButton");
+        foreach (var (slot, value) in saves) GameManager.instance.VarSaves[slot] = value;
+        Do("click PlayButton", "wait 1");
+    }
+
+    /// <summary>Wave 0: zombie, runner, golem, shaman; wave 1: fire head; wave 2: golem, green shaman.</summary>
+    protected static Transform Prefab(int wave, int index) => Find<SpawnerMobs>("Spawner").waves[wave].enemy[index];
+
+    /// <summary>An enemy of the spawner's waves, placed on the ground.</summary>
+    protected static GameObject Spawn(int wave, int index, float x, float z) =>
+        UnityEngine.Object.Instantiate(Prefab(wave, index), new Vector3(x, 0, z), Quaternion.identity).gameObject;
+
+    protected static bool Playing(string sound) =>
+        AudioManager.instance.sfx.Concat(AudioManager.instance.music).First(s => s.name == sound).source.isPlaying;
+
     protected static bool Logged(string text) => Engine.Logs.Any(l => l.Contains(text));
 
     public void Dispose()

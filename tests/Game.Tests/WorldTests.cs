@@ -9,8 +9,6 @@ using Xunit;
 /// controller, the boss level and the two library pieces.</summary>
 public class WorldTests : World
 {
-    static void Play() => Do("click OfflineButton", "click PlayButton", "wait 1");
-
     static void Boss() => Do("click OfflineButton", "click BossButton", "wait 3.5");
 
     static Player Hero => PlayerControls.instance.player;
@@ -23,9 +21,6 @@ public class WorldTests : World
 
     static bool Child(GameObject go, string name) => go.transform.Find(name).gameObject.activeSelf;
 
-    static bool Playing(string name) =>
-        AudioManager.instance.sfx.Concat(AudioManager.instance.music).First(s => s.name == name).source.isPlaying;
-
     static GameObject At(GameObject prefab, float x, float y, float z) =>
         Object.Instantiate(prefab, new Vector3(x, y, z), Quaternion.identity);
 
@@ -33,17 +28,12 @@ public class WorldTests : World
     static GameObject Orb(int i, float x, float z) =>
         At(((GameObject[])Engine.Read(Object.FindObjectOfType<SpawnPowers>(), "_powerOrbs"))[i], x, 1, z);
 
-    static Wave[] Waves => (Wave[])Engine.Read(Object.FindObjectOfType<SpawnerMobs>(), "waves");
-
-    /// <summary>An enemy prefab of the spawner's waves, placed on the ground.</summary>
-    static GameObject Mob(int wave, int i, float x, float z) => At(Waves[wave].enemy[i].gameObject, x, 0, z);
-
     static GameObject Circle(float x, float z) => At(Find<SpecialRayCast>("Main Camera").spawnerEspecial, x, 1.5f, z);
 
     [Fact]
     public void HurtPlayerWalkingIntoSpinningHealthOrbIsHealed()
     {
-        Play();
+        EnterGameplay();
         Hero.health = 50;
         var orb = Orb(1, 0, -8);
         Do("wait 0.5");
@@ -57,7 +47,7 @@ public class WorldTests : World
     [Fact]
     public void OrbsAreTakenOnlyWhenNeededDiamondsAlwaysAndVanishAfter15Seconds()
     {
-        Play();
+        EnterGameplay();
         Do("move Player 0 0 -8");
         GameObject cure = Orb(1, 0, -8), energy = Orb(0, 0, -8), gem = Orb(2, 0, -8), far = Orb(0, 8, -8);
         Do("wait 0.1");
@@ -83,9 +73,9 @@ public class WorldTests : World
     [Fact]
     public void ShamanFireballFliesAtThePlayerAndExplodesOnHim()
     {
-        Play();
+        EnterGameplay();
         Do("move Player 10 0 -10");
-        Mob(0, 3, 10, -13);
+        Spawn(0, 3, 10, -13);
         Do("wait 1.5");
         Assert.Equal(80f, Hero.health);
         Assert.Single(Engine.Live(), g => g.name == "FireballExplosion(Clone)");
@@ -95,8 +85,8 @@ public class WorldTests : World
     [Fact]
     public void EnemyFireballExplodesOnGroundAndWalls()
     {
-        Play();
-        var prefab = Waves[0].enemy[3].GetComponent<FireBallEnemy>().Fireball.gameObject;
+        EnterGameplay();
+        var prefab = Prefab(0, 3).GetComponent<FireBallEnemy>().Fireball.gameObject;
         GameObject low = At(prefab, -10, 0.2f, -10), wall = At(prefab, 0, 1.5f, 29.4f);
         Do("wait 0.1");
         Assert.False(low.activeSelf);
@@ -107,9 +97,9 @@ public class WorldTests : World
     [Fact]
     public void FireHeadFusesWithinFourUnitsAndItsBlastHurtsOnlyUpClose()
     {
-        Play();
+        EnterGameplay();
         Do("move Player 10 0 -10");
-        GameObject fuse = Mob(1, 0, 10, -13.9f), close = Mob(1, 0, 12, -10), idle = Mob(1, 0, 4, -10);
+        GameObject fuse = Spawn(1, 0, 10, -13.9f), close = Spawn(1, 0, 12, -10), idle = Spawn(1, 0, 4, -10);
         Do("wait 0.3");
         Assert.True(Child(fuse, "Carregar") && Child(close, "AreaDeExplosao"));
         Do("wait 1");
@@ -126,9 +116,9 @@ public class WorldTests : World
     [Fact]
     public void GolemFistHurtsOnceBetweenCollOnAndCollOffAndGreenShamanShowsFireWhileCasting()
     {
-        Play();
+        EnterGameplay();
         Do("move Player 10 0 -10");
-        GameObject golem = Mob(2, 0, 10, -11.5f), green = Mob(2, 1, 16, -10);
+        GameObject golem = Spawn(2, 0, 10, -11.5f), green = Spawn(2, 1, 16, -10);
         var fist = golem.GetComponentInChildren<SetCollider>().Col_Golem;
         Do("wait 0.45");
         Assert.True(Child(golem, "Trail1") && Child(golem, "Trail2"));
@@ -148,7 +138,7 @@ public class WorldTests : World
     [Fact]
     public void ShopFromTheUpgradeZoneBuysAFireballLevelAndSwitchesTabs()
     {
-        Play();
+        EnterGameplay();
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
         Assert.Equal("FireBall (5)", Text("BasicInfo"));
         Assert.Equal("1", Text("BasicCost"));
@@ -168,7 +158,7 @@ public class WorldTests : World
     [Fact]
     public void MagicUpgradesClimbFiveLevelsToMaxAndRefuseASixth()
     {
-        Play();
+        EnterGameplay();
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
         foreach (var (cost, value) in new[] { ("2", 10), ("3", 15), ("5", 20), ("7", 25), ("MAX", 30) })
         {
@@ -190,7 +180,7 @@ public class WorldTests : World
     [Fact]
     public void BoughtHealthEnergyAndDamageLevelsAreKept()
     {
-        Play();
+        EnterGameplay();
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
         Do("click BuyHealthButton", "click BuyEnergyButton", "click BuyDamageButton");
         Assert.Equal((1, 1, 1), (ZPlayerPrefs.GetInt("UpHealth"), ZPlayerPrefs.GetInt("UpEnergy"), ZPlayerPrefs.GetInt("UpDamage")));
@@ -201,7 +191,7 @@ public class WorldTests : World
     [Fact]
     public void ExpZoneAddsFiftyOneOnEachEntryWhileBelowTheMax()
     {
-        Play();
+        EnterGameplay();
         foreach (int exp in new[] { 51, 102, 102 })
         {
             Do("move Player 6 0 0", "wait 0.1", "move Player 0 0 -8", "wait 0.1");
@@ -212,7 +202,7 @@ public class WorldTests : World
     [Fact]
     public void PKeyPausesWithTheLoginHintAndFreezesTimeUntilPressedAgain()
     {
-        Play();
+        EnterGameplay();
         int clock = GameManager.instance.CountClock;
         Do("key P", "wait 3");
         Assert.Equal(0f, Time.timeScale);
@@ -227,7 +217,7 @@ public class WorldTests : World
     [Fact]
     public void DisableClockStopsTheRunningClock()
     {
-        Play();
+        EnterGameplay();
         Do("event GameManager DisableClock");
         int clock = GameManager.instance.CountClock;
         Do("wait 3");
@@ -289,7 +279,7 @@ public class WorldTests : World
     public void WeaponsSaveShowsOnlyTheChosenWeapon()
     {
         ZPlayerPrefs.SetInt("Weapons", 2);
-        Play();
+        EnterGameplay();
         Assert.False(Shown("Weapon1"));
         Assert.True(Shown("Weapon2"));
     }
@@ -297,7 +287,7 @@ public class WorldTests : World
     [Fact]
     public void OldControllerWalksCastsTakesPowerOrbAndIsHitByGruntWeapon()
     {
-        Play();
+        EnterGameplay();
         var old = Find<PlayerController>("OldPlayer");
         Vector3 start = old.transform.position;
         Do("hold Vertical 1", "wait 0.5", "hold Vertical 0");
@@ -316,7 +306,7 @@ public class WorldTests : World
     [Fact]
     public void OldControllerKeepsOrbsAtFullIgnoresHitsFor1Point5SecondsAndAlertsOnLowLife()
     {
-        Play();
+        EnterGameplay();
         var old = Find<PlayerController>("OldPlayer");
         Do("move OldPlayer 40 0 -5.5", "wait 0.1");
         Assert.True(Shown("LifeOrb"));
@@ -391,7 +381,7 @@ public class WorldTests : World
     [Fact]
     public void WheelArrowKeysSpinItAndSetTheClampedMotionAmount()
     {
-        Play();
+        EnterGameplay();
         var material = Find<Renderer>("Wheel").material;
         Do("hold UpArrow 1", "wait 0.2");
         Assert.Equal(0.1f, material.GetFloat("_MotionAmount"), 3);
