@@ -18,26 +18,22 @@ namespace UnityEngine
 
         /// <summary>World-space box around the shape.</summary>
         internal abstract (Vector3 min, Vector3 max) Box();
-        internal virtual Vector3 Centre => (Box().min + Box().max) / 2;
-        internal virtual bool IsSphere => false;
-        internal virtual float Radius => 0;
 
         internal bool Contains(Vector3 p)
         {
-            if (IsSphere) return (p - Centre).sqrMagnitude < Radius * Radius;
+            if (this is SphereCollider s) return (p - s.Centre).sqrMagnitude < s.radius * s.radius;
             var (min, max) = Box();
             return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
         }
 
         internal bool Overlaps(Collider other)
         {
-            if (IsSphere && other.IsSphere) return (Centre - other.Centre).magnitude <= Radius + other.Radius;
-            if (IsSphere || other.IsSphere)
+            if (this is SphereCollider a && other is SphereCollider b) return (a.Centre - b.Centre).magnitude <= a.radius + b.radius;
+            if ((this as SphereCollider ?? other as SphereCollider) is SphereCollider sphere)
             {
-                Collider sphere = IsSphere ? this : other, box = IsSphere ? other : this;
-                var (min, max) = box.Box();
+                var (min, max) = (sphere == this ? other : this).Box();
                 Vector3 closest = Vector3.Max(min, Vector3.Min(max, sphere.Centre));
-                return (closest - sphere.Centre).magnitude <= sphere.Radius;
+                return (closest - sphere.Centre).magnitude <= sphere.radius;
             }
             var (a0, a1) = Box();
             var (b0, b1) = other.Box();
@@ -47,10 +43,10 @@ namespace UnityEngine
         /// <summary>Distance along the ray to the shape, or null when missed.</summary>
         internal float? Hit(Ray ray)
         {
-            if (IsSphere)
+            if (this is SphereCollider s)
             {
-                Vector3 oc = ray.origin - Centre;
-                float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - Radius * Radius;
+                Vector3 oc = ray.origin - s.Centre;
+                float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - s.radius * s.radius;
                 float disc = b * b - c;
                 if (disc < 0) return null;
                 float t = -b - (float)Math.Sqrt(disc);
@@ -94,9 +90,7 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
 
-        internal override bool IsSphere => true;
-        internal override float Radius => radius;
-        internal override Vector3 Centre => transform.TransformPoint(center);
+        internal Vector3 Centre => transform.TransformPoint(center);
         internal override (Vector3, Vector3) Box() => (Centre - Vector3.one * radius, Centre + Vector3.one * radius);
     }
 
