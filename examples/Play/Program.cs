@@ -3,6 +3,7 @@
 // the user's clicks, keys and typing to the scripts and prints what happened.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -14,6 +15,10 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    // A built game closes once the scripts call Application.Quit.
+    static bool quit;
+    static Program() => Application.quitting += () => quit = true;
+
     public static int Main(string[] args)
     {
         Boot();
@@ -26,7 +31,7 @@ public static class Program
             if (!Run(line)) break;
         }
         // The end of the commands quits too, so saved progress is written.
-        Application.Quit();
+        if (!quit) Application.Quit();
         return 0;
     }
 
@@ -34,12 +39,13 @@ public static class Program
     public static void Boot()
     {
         Engine.Reset();
+        quit = false;
         Scenes.Setup();
         SceneManager.LoadScene("Menu");
         Engine.Frame();
     }
 
-    /// <summary>Runs one command; false once the user quits.</summary>
+    /// <summary>Runs one command; false once the user or the scripts quit.</summary>
     public static bool Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -100,7 +106,7 @@ public static class Program
                 Say("commands: click BUTTON, type FIELD TEXT, toggle NAME, slide NAME VALUE, key KEY, hold AXIS|KEY VALUE, mouse N, event OBJECT METHOD [ARG], move OBJECT X Y Z, wait SECONDS, show [OBJECT], quit");
                 break;
         }
-        return true;
+        return !quit;
     }
 
     static void Say(string text) => Console.WriteLine(text);
@@ -138,7 +144,7 @@ public static class Program
     /// <summary>The screen: every shown canvas with its active panels, texts, bars and controls.</summary>
     public static string Screen()
     {
-        var text = new StringBuilder($"[{SceneManager.GetActiveScene().name} at {Time.time:0.00} s{(Time.timeScale == 0 ? ", paused" : "")}]\n");
+        var text = new StringBuilder($"[{SceneManager.GetActiveScene().name} at {Time.time:0.00} s{(Time.timeScale == 0 ? ", paused" : "")}, cursor {(Cursor.visible ? "shown" : "hidden")}, lock {Cursor.lockState.ToString().ToLower()}]\n");
         foreach (var root in Engine.Live().Where(g => g.transform.parent == null && g.activeInHierarchy && g.GetComponent<Canvas>() is Canvas c && c.enabled && HasUi(g)))
             Draw(root, 0, text);
         return text.ToString().TrimEnd();
@@ -178,10 +184,20 @@ public static class Program
             var fields = c.GetType().Assembly == typeof(Engine).Assembly && !(c is Animator)
                 ? Enumerable.Empty<string>()
                 : Fields(c.GetType(), c).Select(f => $"{f.Name}={Format(f.GetValue(c), 0)}");
+            if (c is AudioSource source) fields = new[] { $"clip={Format(source.clip, 0)}", source.isPlaying ? "playing" : "silent" };
+            if (c is Renderer renderer) fields = new[] { $"texture={Format(renderer.material.mainTexture, 0)}" }.Concat(Floats(renderer.material));
             string state = c is Animator a && a.CurrentState != "" ? $" in {a.CurrentState}" : "";
             text.AppendLine($"  {c.GetType().Name}{state}: {string.Join(", ", fields)}".TrimEnd(' ', ':'));
         }
         return text.ToString().TrimEnd();
+    }
+
+    /// <summary>The float values set on a material, by property name.</summary>
+    static IEnumerable<string> Floats(Material material)
+    {
+        var set = (Dictionary<int, float>)Engine.Read(material, "floats");
+        var ids = (Dictionary<string, int>)typeof(Shader).GetField("ids", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        return ids.Where(p => set.ContainsKey(p.Value)).Select(p => $"{p.Key}={Format(set[p.Value], 0)}");
     }
 
     static FieldInfo[] Fields(Type type, object owner) => type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

@@ -411,4 +411,30 @@ public class WorldTests : World
         var error = Assert.Throws<System.ArgumentException>(() => new MaterialFactory().Get("Hidden/Missing"));
         Assert.Equal("Shader not found (Hidden/Missing)", error.Message);
     }
+
+    [Fact]
+    public void QuitButtonEndsTheCommandFileWithOneQuit()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllLines(file, new[] { "click OfflineButton", "click QuitButton", "click PlayButton" });
+        var output = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(output);
+        try { Program.Main(new[] { file }); }
+        finally { System.Console.SetOut(console); System.IO.File.Delete(file); }
+        Assert.Single(Engine.Logs, "Application.Quit");
+        Assert.DoesNotContain("> click PlayButton", output.ToString());
+    }
+
+    [Fact]
+    public void ShowTellsWhichSoundsPlayTheMaterialValuesAndTheCursor()
+    {
+        EnterGameplay();
+        Do("hold UpArrow 1", "wait 1", "key Escape");
+        string sounds = Program.Describe("AudioManager");
+        Assert.Contains("AudioSource: clip=StartMusic, playing", sounds);
+        Assert.Contains("AudioSource: clip=GameOver, silent", sounds);
+        Assert.Contains("Renderer: texture=Wheel, _MotionAmount=0.25", Program.Describe("Wheel"));
+        Assert.Contains("cursor shown, lock confined", Program.Screen());
+    }
 }
