@@ -71,19 +71,20 @@ public class DamageUpChar : MonoBehaviour
         }
     }
     /// <summary>
-    /// The check passes when UpDamage is 5, so the counter can go to 6, which SwitchJewel does not
-    /// handle.
+    /// Needs the cost in Diamond and stops at level 5, the last one SwitchJewel handles.
     /// </summary>
     public void BuyUpCharHealth()
     {
-        if(ZPlayerPrefs.GetInt("Diamond") >= 0 && ZPlayerPrefs.GetInt("UpDamage") <= 5)
+        GameManager.instance.SetarVariavel();
+        if(ZPlayerPrefs.GetInt("Diamond") >= valueUpDamage && ZPlayerPrefs.GetInt("UpDamage") < 5)
         {
             ZPlayerPrefs.SetInt("UpDamage", ZPlayerPrefs.GetInt("UpDamage") + 1);
-            // The cost is added to Diamond, not taken away; it uses the cost of the level being
-            // left, because CustomUpdate runs afterwards.
-            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpDamage);
+            // The cost is taken from Diamond; it uses the cost of the level being left, because
+            // CustomUpdate runs afterwards.
+            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") - valueUpDamage);
             CustomUpdate();
             GameManager.instance.SetarZPlayerPrefs();
+            SetDiamondUI.instance.CustomUpdate();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Damage", ZPlayerPrefs.GetInt("Damage").ToString());

@@ -81,20 +81,21 @@ public class EnergyUpChar : MonoBehaviour
         }
     }
     /// <summary>
-    /// SwitchJewel runs first so valueUpEnergy matches the stored level before it is added to
+    /// SwitchJewel runs first so valueUpEnergy matches the stored level before it is taken from
     /// Diamond.
     /// </summary>
     public void BuyUpCharHealth()
     {
+        GameManager.instance.SetarVariavel();
         SwitchJewel();
-        // Allows levels up to 6 for the same reason as the damage upgrade; Diamond is raised by
-        // the cost.
-        if (ZPlayerPrefs.GetInt("Diamond") >= 0 && ZPlayerPrefs.GetInt("UpEnergy") <= 5)
+        // Stops at level 5 like the damage upgrade; Diamond must hold the cost.
+        if (ZPlayerPrefs.GetInt("Diamond") >= valueUpEnergy && ZPlayerPrefs.GetInt("UpEnergy") < 5)
         {
             ZPlayerPrefs.SetInt("UpEnergy", ZPlayerPrefs.GetInt("UpEnergy") + 1);
-            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpEnergy);
+            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") - valueUpEnergy);
             CustomUpdate();
             GameManager.instance.SetarZPlayerPrefs();
+            SetDiamondUI.instance.CustomUpdate();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Max_Energy", ZPlayerPrefs.GetInt("Max_Energy").ToString());

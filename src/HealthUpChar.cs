@@ -76,13 +76,15 @@ public class HealthUpChar : MonoBehaviour
     /// </summary>
     public void BuyUpCharHealth()
     {
-        if (ZPlayerPrefs.GetInt("Diamond") >= 0 && ZPlayerPrefs.GetInt("UpHealth") <= 5)
+        GameManager.instance.SetarVariavel();
+        if (ZPlayerPrefs.GetInt("Diamond") >= valueUpHealth && ZPlayerPrefs.GetInt("UpHealth") < 5)
         {
             ZPlayerPrefs.SetInt("UpHealth", ZPlayerPrefs.GetInt("UpHealth") + 1);
-            // Adds the cost of the current level to Diamond before the level display is refreshed.
-            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") + valueUpHealth);
+            // Takes the cost of the current level from Diamond before the level display is refreshed.
+            ZPlayerPrefs.SetInt("Diamond", ZPlayerPrefs.GetInt("Diamond") - valueUpHealth);
             CustomUpdate();
             GameManager.instance.SetarZPlayerPrefs();
+            SetDiamondUI.instance.CustomUpdate();
             if (GameManager.instance.isOnline)
             {
                 saveData.SetUserData("Max_Health", ZPlayerPrefs.GetInt("Max_Health").ToString());               

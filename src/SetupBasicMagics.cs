@@ -70,12 +70,11 @@ public class SetupBasicMagics : MonoBehaviour
 
     public void BuyUpCharBasicMagic()
     {
-        // Stops at level 5, unlike the other upgrade panels; skill points in VarSaves[3] are
-        // raised by the cost, not taken away.
-        if (GameManager.instance.VarSaves[3] >= 0 && GameManager.instance.VarSaves[16] < 5)
+        // Stops at level 5; the cost is taken from the skill points in VarSaves[3].
+        if (GameManager.instance.VarSaves[3] >= valueUpBasicMagic && GameManager.instance.VarSaves[16] < 5)
         {
             GameManager.instance.VarSaves[16] = GameManager.instance.VarSaves[16] + 1;
-            GameManager.instance.VarSaves[3] = GameManager.instance.VarSaves[3] + valueUpBasicMagic;
+            GameManager.instance.VarSaves[3] = GameManager.instance.VarSaves[3] - valueUpBasicMagic;
             CustomUpdate();
             if (GameManager.instance.isOnline)
             {

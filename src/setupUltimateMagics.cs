@@ -74,10 +74,10 @@ public class setupUltimateMagics : MonoBehaviour
     public void BuyUpCharUltimateMagic()
     {
         // The level is capped at 5, so a sixth purchase is refused.
-        if (GameManager.instance.VarSaves[3] >= 0 && GameManager.instance.VarSaves[17] < 5)
+        if (GameManager.instance.VarSaves[3] >= valueUpUltimateMagic && GameManager.instance.VarSaves[17] < 5)
         {
             GameManager.instance.VarSaves[17] += 1;
-            GameManager.instance.VarSaves[3] += valueUpUltimateMagic;
+            GameManager.instance.VarSaves[3] -= valueUpUltimateMagic;
             // CustomUpdate runs before saving, so VarSaves[7] already holds the new level's value
             // when it is written locally and online.
             CustomUpdate();

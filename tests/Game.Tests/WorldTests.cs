@@ -138,7 +138,7 @@ public class WorldTests : World
     [Fact]
     public void ShopFromTheUpgradeZoneBuysAFireballLevelAndSwitchesTabs()
     {
-        EnterGameplay();
+        EnterGameplay((3, 1));
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
         Assert.Equal("FireBall (5)", Text("BasicInfo"));
         Assert.Equal("1", Text("BasicCost"));
@@ -158,21 +158,26 @@ public class WorldTests : World
     [Fact]
     public void MagicUpgradesClimbFiveLevelsToMaxAndRefuseASixth()
     {
-        EnterGameplay();
+        EnterGameplay((3, 10));
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
-        foreach (var (cost, value) in new[] { ("2", 10), ("3", 15), ("5", 20), ("7", 25), ("MAX", 30) })
+        Do("click BuyFireballButton", "click DefenseTab", "wait 0.1", "click BuyTeleportButton", "click UltimateTab", "wait 0.1", "click BuyCircleButton");
+        Assert.Equal(("07", 7), (Text("SkillPointValue"), ZPlayerPrefs.GetInt("SkillPoint")));
+        Saves[3] = 1;
+        Do("click BasicTab", "click BuyFireballButton");
+        Assert.Equal((1, "2", 1), (Saves[16], Text("BasicCost"), Saves[3]));
+        Saves[3] = 100;
+        foreach (var (cost, value) in new[] { ("3", 15), ("5", 20), ("7", 25), ("MAX", 30) })
         {
             Do("click BuyFireballButton");
             Assert.Equal(cost, Text("BasicCost"));
             Assert.Equal($"FireBall ({value})", Text("BasicInfo"));
         }
-        int points = Saves[3];
         Do("click BuyFireballButton", "click DefenseTab");
-        Assert.Equal((5, 30, points), (Saves[16], Saves[6], Saves[3]));
-        for (int i = 0; i < 6; i++) Do("click BuyTeleportButton");
+        Assert.Equal((5, 30, 83), (Saves[16], Saves[6], Saves[3]));
+        for (int i = 0; i < 5; i++) Do("click BuyTeleportButton");
         Do("click UltimateTab");
-        for (int i = 0; i < 6; i++) Do("click BuyCircleButton");
-        Assert.Equal((5, 10, 5, 25), (Saves[18], Saves[8], Saves[17], Saves[7]));
+        for (int i = 0; i < 5; i++) Do("click BuyCircleButton");
+        Assert.Equal((5, 10, 5, 25, 49), (Saves[18], Saves[8], Saves[17], Saves[7], Saves[3]));
         Assert.Equal("MAX", Text("UltimateCost"));
         Assert.Equal("Circle Of Fire (25)", Text("UltimateInfo"));
     }
@@ -180,12 +185,20 @@ public class WorldTests : World
     [Fact]
     public void BoughtHealthEnergyAndDamageLevelsAreKept()
     {
-        EnterGameplay();
+        EnterGameplay((4, 1999));
         Do("move Player -6 0 0", "wait 0.1", "click UpButton", "wait 0.1");
+        Orb(2, -6, 0);
+        Do("wait 0.1");
         Do("click BuyHealthButton", "click BuyEnergyButton", "click BuyDamageButton");
         Assert.Equal((1, 1, 1), (ZPlayerPrefs.GetInt("UpHealth"), ZPlayerPrefs.GetInt("UpEnergy"), ZPlayerPrefs.GetInt("UpDamage")));
         Assert.Equal((140, 150, 15), (ZPlayerPrefs.GetInt("Max_Health"), ZPlayerPrefs.GetInt("Max_Energy"), ZPlayerPrefs.GetInt("Damage")));
         Assert.Equal((140, 150, 15), (Saves[0], Saves[1], Saves[2]));
+        Assert.Equal((900, "900"), (ZPlayerPrefs.GetInt("Diamond"), Text("ShopDiamonds")));
+        Do("click BuyDamageButton");
+        Assert.Equal((1, "1100", 900), (ZPlayerPrefs.GetInt("UpDamage"), Text("DamageUpCost"), ZPlayerPrefs.GetInt("Diamond")));
+        Saves[4] = 20000;
+        for (int i = 0; i < 5; i++) Do("click BuyDamageButton");
+        Assert.Equal((5, 50, 8000), (ZPlayerPrefs.GetInt("UpDamage"), ZPlayerPrefs.GetInt("Damage"), ZPlayerPrefs.GetInt("Diamond")));
     }
 
     [Fact]
