@@ -21,8 +21,7 @@ public class AnimScreenHeartbeat : MonoBehaviour
     void ChangeSprite()
     {
         int _raffle;
-        // The integer range gives 0 to 2, so sprite index 3 is never picked.
-        _raffle = Random.Range(0, 3);
+        _raffle = Random.Range(0, 4);
         if(_raffle == 0)
         {
             _image.sprite = _spriteScreenHeartbeat[0];

@@ -125,8 +125,7 @@ public class PlayerControls : MonoBehaviour
     {
         AudioManager.instance.StopMusic("CombatMobs");
         AudioManager.instance.PlayMusic("EndCombatMobs");
-        // Invoked by name. A later parameterless CancelInvoke on this component, as in
-        // IncrementEnergia, also drops this pending call.
+        // Invoked by name; the energy regeneration cancels only its own invoke, so this call stays.
         Invoke("SoundGameOver", 2);
     }
 
@@ -351,12 +350,12 @@ public class PlayerControls : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancelling first keeps repeated calls from stacking regeneration timers. It also cancels
-    /// every other pending Invoke on this component.
+    /// Cancelling first keeps repeated calls from stacking regeneration timers; other pending
+    /// Invokes on this component stay.
     /// </summary>
     public void IncrementEnergia()
     {
-        CancelInvoke();
+        CancelInvoke("SetIncrementEnergia");
         InvokeRepeating("SetIncrementEnergia", 1f, 0.1f);
     }
     /// <summary>
@@ -372,7 +371,7 @@ public class PlayerControls : MonoBehaviour
         else if (player.energia >= player.maxEnergia)
         {
             player.energia = player.maxEnergia;   
-            CancelInvoke();
+            CancelInvoke("SetIncrementEnergia");
         }
     }
 }

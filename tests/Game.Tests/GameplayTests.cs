@@ -106,7 +106,9 @@ public class GameplayTests : World
     {
         EnterGameplay((19, 30));
         Gm.score = 40;
+        Do("move Player 10 0 0");
         Die();
+        Spawn(0, 2, 10, 6);
         Assert.True(GameObject.Find("DeathPanel").activeSelf);
         Assert.True(Find<Animator>("DeathPanel").GetBool("Death"));
         Assert.False(Body.GetComponent<BoxCollider>().enabled);
@@ -118,6 +120,11 @@ public class GameplayTests : World
         Assert.True(Playing("GameOver"));
         Assert.False(Playing("EndCombatMobs"));
         Assert.False(Logged("Ad shown: video"));
+        var beat = (GameObject)Engine.Read(PlayerControls.instance, "_animScreenHeartbeat");
+        beat.SetActive(true);
+        var beats = Enumerable.Range(0, 20).Select(_ => Object.Instantiate(beat).GetComponent<Image>()).ToList();
+        Engine.Frame();
+        Assert.Contains(beats, b => b.sprite.name == "Heartbeat3");
     }
 
     [Fact]
