@@ -52,8 +52,8 @@ public class BossZombie : MonoBehaviour
         setupScore = GameObject.Find("TxtValuePontos").GetComponent<SetScoreUi>();
         ExpSetup = GameObject.Find("EXP").GetComponent<Setexp>();
         LevelSetup = GameObject.Find("LevelCount").GetComponent<SetLevel>();
-        // Integer Random.Range excludes the maximum, so the first attack comes 30 to 34 s after
-        // Start.
+        // Integer Random.Range excludes the maximum, so this call comes 30 to 34 s after Start,
+        // unless a first hit cancels it in Pimba.
         Invoke("SetTriggerAttack", Random.Range(30, 35));
     }
 
@@ -124,6 +124,8 @@ public class BossZombie : MonoBehaviour
         {
             StartCoroutine(SpawnerTime(Random.Range(5, 10)));
             _activeSpawnerZombie = false;
+            // The attack chain starts here; a pending first attack from Start would start another.
+            CancelInvoke("SetTriggerAttack");
             Invoke("SetTriggerAttack", 3);
         }
     }

@@ -110,7 +110,7 @@ public class EnemyAI : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        Debug.DrawLine(this.transform.position, transform.forward, Color.yellow);
+        Debug.DrawLine(this.transform.position, transform.position + transform.forward, Color.yellow);
     }
 
     public void StopAttack()

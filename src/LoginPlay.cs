@@ -343,7 +343,7 @@ public class LoginPlay : MonoBehaviour
     {
         var request = new UpdateUserTitleDisplayNameRequest();
 
-        if (GameManager.instance.VarSaves[20] == 1)
+        if (GameManager.instance.VarSaves[20] == 1 || GameManager.instance.VarSaves[25] == 1)
         {
             request.DisplayName = strDisplayName;
         }

@@ -41,6 +41,10 @@ public class MagiaFireball : MonoBehaviour
                 imgMira.color = Color.red;
                 ShooterOn();
             }
+            else
+            {
+                imgMira.color = Color.white;
+            }
 
         }
 

@@ -192,7 +192,7 @@ public class PlayerControls : MonoBehaviour
                 //se logado, ele salva o ranking ao Playfa
                 if (GameManager.instance.isOnline) {
 
-                    GameManager.instance.VarSaves[19] = GameManager.instance.score;
+                    GameManager.instance.VarSaves[19] = Math.Max(GameManager.instance.VarSaves[19], GameManager.instance.score);
 
                     ZPlayerPrefs.SetInt("Ranking", GameManager.instance.VarSaves[19]);
                     

@@ -99,7 +99,7 @@ public class PlayerMovement : MonoBehaviour
             charController.Move(Vector3.up * jumpForce * jumpMultiplier * Time.deltaTime);
             timeInAir += Time.deltaTime;
             yield return null;
-        } while (!charController.isGrounded && charController.collisionFlags != CollisionFlags.Above);
+        } while (!charController.isGrounded && (charController.collisionFlags & CollisionFlags.Above) == 0);
 
         charController.slopeLimit = 45.0f;
         isJumping = false;

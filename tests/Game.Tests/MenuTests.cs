@@ -346,6 +346,10 @@ public class MenuTests : World
         Do("type ChangeUsername Bea", "click ChangeNameButton");
         Assert.Equal("Successfully modified nickname!", Txt("ChangeInfo"));
         Assert.Equal("Bea", Gm.Nickname);
+        Do("wait 0.6", "click UnlinkButton");
+        LogIn("ann@x.com");
+        Do("click ProfileButton", "type ChangeUsername Cid", "click ChangeNameButton");
+        Assert.Equal("Cid", Gm.Nickname); // logged in by hand: the typed name, not the nickname panel's
     }
 
     [Fact]

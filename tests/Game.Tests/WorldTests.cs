@@ -375,6 +375,15 @@ public class WorldTests : World
         Do("wait 10");
         Assert.Single(Engine.Live(), g => g.name == "Portal(Clone)");
         Assert.Contains(Engine.Live(), g => g.name.StartsWith("Zombie") && g.name.EndsWith("(Clone)"));
+        // One attack chain: the first hit cancels the first attack that Start set up.
+        var attacks = new System.Collections.Generic.List<float>();
+        for (bool was = false; Time.time < 45; Engine.Frame())
+        {
+            bool now = weak.GetComponent<Animator>().IsPlaying("Attack");
+            if (now && !was) attacks.Add(Time.time);
+            was = now;
+        }
+        Assert.All(attacks.Zip(attacks.Skip(1)), p => Assert.True(p.Second - p.First >= 5));
     }
 
     [Fact]
