@@ -428,14 +428,11 @@ public class GameplayTests : World
         Kill(0, 0);
         Die();
         string exp = null;
-        int ranking = -1;
         PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => exp = r.Data["Current_Exp"].Value, null);
-        PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), r => ranking = r.Statistics.Single(v => v.StatisticName == "Ranking").Value, null);
-        Assert.Equal(("20", 10), (exp, ranking));
+        Assert.Equal(("20", 10), (exp, Stat("Ranking")));
         SceneManager.LoadScene("Gameplay");
         Do("wait 0.1");
         Die(); // a lower score keeps the best, here and on the server
-        PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), r => ranking = r.Statistics.Single(v => v.StatisticName == "Ranking").Value, null);
-        Assert.Equal((10, 10, 10), (ranking, Gm.VarSaves[19], ZPlayerPrefs.GetInt("Ranking")));
+        Assert.Equal((10, 10, 10), (Stat("Ranking"), Gm.VarSaves[19], ZPlayerPrefs.GetInt("Ranking")));
     }
 }

@@ -44,14 +44,6 @@ public class MenuTests : World
         Program.Boot();
     }
 
-    /// <summary>The logged-in player's statistic, as the server answers.</summary>
-    static int Stat(string name)
-    {
-        int value = -1;
-        PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), r => value = r.Statistics.Single(s => s.StatisticName == name).Value, null);
-        return value;
-    }
-
     // ---- jobs ----
 
     [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +47,14 @@ public abstract class World : IDisposable
 
     protected static bool Playing(string sound) =>
         AudioManager.instance.sfx.Concat(AudioManager.instance.music).First(s => s.name == sound).source.isPlaying;
+
+    /// <summary>The logged-in player's statistic, as the server answers.</summary>
+    protected static int Stat(string name)
+    {
+        int value = -1;
+        PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), r => value = r.Statistics.Single(s => s.StatisticName == name).Value, null);
+        return value;
+    }
 
     protected static bool Logged(string text) => Engine.Logs.Any(l => l.Contains(text));
 
