@@ -18,11 +18,11 @@ public class Combustion : MonoBehaviour
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
-      if (other.gameObject.layer == (int)GameManager.instance.CountLayer[0] )//Player Shoot Damage
+      if (other.gameObject.layer == GameManager.instance.CountLayer[0] )//Player Shoot Damage
         {
             other.gameObject.GetComponent<EnemyDamage>().TakeDamage(PlayerControls.instance.player.damage, GameManager.instance.VarSaves[7]);
         }
-            else if(other.gameObject.layer == (int)GameManager.instance.CountLayer[7])//Enemy Tag
+            else if(other.gameObject.layer == GameManager.instance.CountLayer[7])//Enemy Tag
             {
             other.gameObject.GetComponent<BossZombie>().TakeDamage(PlayerControls.instance.player.damage, GameManager.instance.VarSaves[7]);
         }

@@ -81,7 +81,7 @@ public class EnemyAI : MonoBehaviour
     void Start()
     {
 
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         _anim = GetComponent<Animator>();
     }
 

@@ -36,7 +36,7 @@ public class MagiaFireball : MonoBehaviour
             Debug.DrawRay(fwd, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
             // A target on either layer triggers a shot on every physics step while it stays in the
             // ray.
-            if (hit.collider.gameObject.layer == GameManager.instance.CountLayer[0] | hit.collider.gameObject.layer == (int)GameManager.instance.CountLayer[7])
+            if (hit.collider.gameObject.layer == GameManager.instance.CountLayer[0] | hit.collider.gameObject.layer == GameManager.instance.CountLayer[7])
             {
                 imgMira.color = Color.red;
                 ShooterOn();

@@ -147,7 +147,7 @@ public class PlayerController : MonoBehaviour
 
         // The input is local. Converting it to world space makes "Vertical" follow the facing
         // direction.
-        velocity = transform.transform.TransformDirection(velocity);
+        velocity = transform.TransformDirection(velocity);
 		
         _controller.Move(velocity * Time.deltaTime);
     }

@@ -21,7 +21,7 @@ public class SpawnExplosion : MonoBehaviour
     }
     void Start()
     {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         _enemyDamage = GetComponent<EnemyDamage>();
     }
 
