@@ -20,8 +20,7 @@ public class AnimScreenHeartbeat : MonoBehaviour
 
     void ChangeSprite()
     {
-        int _raffle;
-        _raffle = Random.Range(0, 4);
+        int _raffle = Random.Range(0, 4);
         if(_raffle == 0)
         {
             _image.sprite = _spriteScreenHeartbeat[0];

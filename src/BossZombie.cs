@@ -59,7 +59,7 @@ public class BossZombie : MonoBehaviour
 
     public void SpawnZombie()
     {
-        GameObject _spawn = Instantiate(zombies[Random.Range(0, zombies.Length)], transform.position, Quaternion.identity);
+        Instantiate(zombies[Random.Range(0, zombies.Length)], transform.position, Quaternion.identity);
         // The boss cannot be hit until DamageOn runs, and FixedUpdate disables the collider
         // meanwhile.
         enemy.canDamage = false;
@@ -67,7 +67,7 @@ public class BossZombie : MonoBehaviour
 
     public void SpawnPortal()
     {
-        GameObject _spawn = Instantiate(Portal, transform.position, Quaternion.identity);
+        Instantiate(Portal, transform.position, Quaternion.identity);
     }
 
     public void DamageOFF()
@@ -108,7 +108,7 @@ public class BossZombie : MonoBehaviour
                 ExpSetup.SetupEXP();
                 setupScore.CustomUpdate();
                 enemy.isDead = true;
-                GameObject death = Instantiate(Death, transform.position, Quaternion.identity);
+                Instantiate(Death, transform.position, Quaternion.identity);
                 // Destroying the object also stops its coroutines and pending Invokes.
                 Destroy(gameObject);
 

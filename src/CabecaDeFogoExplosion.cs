@@ -25,7 +25,7 @@ public class CabecaDeFogoExplosion : MonoBehaviour
     /// </summary>
     public void SpawnExplosion()
     {
-        GameObject Explode = Instantiate(Explosion, transform.position, Quaternion.identity);
+        Instantiate(Explosion, transform.position, Quaternion.identity);
         collExplosion.enabled = true;
         Invoke("ActiveFalse", 0.2f);
         

@@ -145,9 +145,7 @@ public class EnemyDamage : MonoBehaviour
                 // Current_Exp.
                 if (GameManager.instance.isOnline == true)
                 {
-                    string _ExpUser = GameManager.instance.VarSaves[9].ToString();
-                
-                    saveData.SetUserData("Current_Exp", _ExpUser);
+                    saveData.SetUserData("Current_Exp", GameManager.instance.VarSaves[9].ToString());
                   
 
                 }
@@ -294,11 +292,8 @@ public class EnemyDamage : MonoBehaviour
 
     public void Grunido()
     {
-        int index = 0;
-
         // Only rolls 3, 6 and 9 make a sound, so a groan plays three times in ten.
-        index = Random.Range(0, 10);
-        switch (index)
+        switch (Random.Range(0, 10))
         {
             case 3:
                 

@@ -10,7 +10,7 @@ public class FireBallScript1 : MonoBehaviour
     /// </summary>
     public void Explosion()
     {
-        GameObject splosion = Instantiate(this.SpawnExplosion, this.transform.position, Quaternion.identity);
+        Instantiate(this.SpawnExplosion, this.transform.position, Quaternion.identity);
         this.gameObject.SetActive(false);
     }
 
@@ -23,7 +23,7 @@ public class FireBallScript1 : MonoBehaviour
             case "Parede":
                 {
 
-                    GameObject splosion = Instantiate(this.SpawnExplosion, this.transform.position, Quaternion.identity);
+                    Instantiate(this.SpawnExplosion, this.transform.position, Quaternion.identity);
                     this.gameObject.SetActive(false);
                 }
                 break;

@@ -46,8 +46,7 @@ public class HpBoss : MonoBehaviour
             i++;
         }
 
-        var _player = FindObjectOfType<PlayerControls>();
-        _player.EnabledPlayer(true);
+        FindObjectOfType<PlayerControls>().EnabledPlayer(true);
 
         Debug.Log("Bar Full");
         

@@ -49,8 +49,7 @@ public class MonetizationUnity : MonoBehaviour
             yield return new WaitForSeconds(1);
         }
 
-        ShowOptions option = new ShowOptions();
-        Advertisement.Show(placementId, option);
+        Advertisement.Show(placementId, new ShowOptions());
     }
 
     public void ShowAdDisplay()
@@ -65,8 +64,7 @@ public class MonetizationUnity : MonoBehaviour
             yield return new WaitForSeconds(1);
         }
 
-        ShowOptions option = new ShowOptions();
-        Advertisement.Show(placementDisplay, option);
+        Advertisement.Show(placementDisplay, new ShowOptions());
     }
 
     public void ShowRewardedVideo(float delay)

@@ -18,7 +18,7 @@ public class OrbeCura : MonoBehaviour
     {
         if(noVisible != true)
         {
-            GameObject DestroyParticle = Instantiate(particleSumir, transform.position, particleSumir.transform.rotation);
+            Instantiate(particleSumir, transform.position, particleSumir.transform.rotation);
             
             gameObject.SetActive(false);
         }
@@ -27,7 +27,7 @@ public class OrbeCura : MonoBehaviour
 
     void DisableItemOnColl()
     {
-        GameObject DestroyParticle = Instantiate(particleSumir, transform.position, particleSumir.transform.rotation);
+        Instantiate(particleSumir, transform.position, particleSumir.transform.rotation);
         
         gameObject.SetActive(false);
     }

@@ -21,14 +21,14 @@ public class OrbeDiamond : MonoBehaviour
         // Pickup sets noVisible, so the timed hide does nothing once the orb has been collected.
         if (noVisible == false)
         {
-            GameObject particle = Instantiate(particleSumir, transform.position, Quaternion.identity);
+            Instantiate(particleSumir, transform.position, Quaternion.identity);
             gameObject.SetActive(false);
         }
     }
 
     private void DisableItemOnColl()
     {
-        GameObject particle = Instantiate(particleSumir, transform.position, Quaternion.identity);
+        Instantiate(particleSumir, transform.position, Quaternion.identity);
         SetDiamondUI.instance.CustomUpdate();
         gameObject.SetActive(false);
     }

@@ -13,11 +13,6 @@ public class Patrol : NPCBaseFSM
 
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        PlayerControls player = GameObject.Find("Player").GetComponent<PlayerControls>();
-
-
-        
-
         _navMesh.speed = enemy.speed;
 
         //gerar pontos em x z aleatorios eu saber para aonde o NPC pode ir tavao 10 de distancia d

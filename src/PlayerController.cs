@@ -159,8 +159,7 @@ public class PlayerController : MonoBehaviour
         {
             Vector3 lookDirection = _hit.point - transform.position;
             lookDirection.y = 0;
-            Quaternion lookDirectionA = Quaternion.LookRotation(lookDirection);
-            _rigidb.MoveRotation(lookDirectionA);
+            _rigidb.MoveRotation(Quaternion.LookRotation(lookDirection));
         }
 
     }

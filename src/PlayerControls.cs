@@ -162,11 +162,9 @@ public class PlayerControls : MonoBehaviour
     {
         if (!player.isDead)
         {
-            int index;
-            // The upper bound is exclusive, so index is 0 to 3. Index 0 hits the default case and
-            // plays nothing.
-            index = UnityEngine.Random.Range(0, 4);
-            SoundSFX(index);
+            // The upper bound is exclusive, so the index is 0 to 3. Index 0 hits the default case
+            // and plays nothing.
+            SoundSFX(UnityEngine.Random.Range(0, 4));
             StartCoroutine(DisableTelaSangue(0.8f));  
             
            player.health -= (damage + force);

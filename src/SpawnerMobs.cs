@@ -31,8 +31,8 @@ public class SpawnerMobs : MonoBehaviour
     {
         int rndPoint = Random.Range(pointMin, pointMax);
         pointCount = rndPoint;
-        GameObject mageRising = Instantiate(particleSpawners[1], waves[0].spawnPoints[rndPoint].transform.position, Quaternion.identity);
-        Transform enemy = Instantiate(waves[0].enemy[Random.Range(enemyMin, enemyMax)], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
+        Instantiate(particleSpawners[1], waves[0].spawnPoints[rndPoint].transform.position, Quaternion.identity);
+        Instantiate(waves[0].enemy[Random.Range(enemyMin, enemyMax)], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
         // Only calls that open points 3 and up get the extra roll; about 1 in 10 adds enemy[2] and
         // another 1 in 10 adds enemy[3] at the same point, so waves[0].enemy needs at least four
         // entries.
@@ -41,10 +41,10 @@ public class SpawnerMobs : MonoBehaviour
             switch(Random.Range(0, 10))
             {
                 case 2:
-                    Transform enemyninja = Instantiate(waves[0].enemy[2], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
+                    Instantiate(waves[0].enemy[2], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
                     break;
                 case 6:
-                    Transform enemyzumbidoid = Instantiate(waves[0].enemy[3], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
+                    Instantiate(waves[0].enemy[3], waves[0].spawnPoints[rndPoint].position, Quaternion.identity);
                     break;
             }
         }
@@ -59,7 +59,7 @@ public class SpawnerMobs : MonoBehaviour
         int rndGate = Random.Range(0, chance);
         int rndPoint = Random.Range(pointMin, pointMax);
         if (rndGate != 2) return;
-        Transform enemy = Instantiate(waves[1].enemy[0], waves[1].spawnPoints[rndPoint].position, Quaternion.identity);
+        Instantiate(waves[1].enemy[0], waves[1].spawnPoints[rndPoint].position, Quaternion.identity);
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class SpawnerMobs : MonoBehaviour
         int rndGate = Random.Range(0, chance);
         int rndPoint = Random.Range(pointMin, pointMax);
         if (rndGate != 2) return;
-        Transform enemy = Instantiate(waves[2].enemy[Random.Range(enemyMin, enemyMax)], waves[2].spawnPoints[rndPoint].position, Quaternion.identity);
+        Instantiate(waves[2].enemy[Random.Range(enemyMin, enemyMax)], waves[2].spawnPoints[rndPoint].position, Quaternion.identity);
     }
 
     /// <summary>

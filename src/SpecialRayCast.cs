@@ -48,13 +48,13 @@ public class SpecialRayCast : MonoBehaviour
             if (GetLockedObject() != null)
             {
 
-                GameObject bol = Instantiate(spawnerEspecial, lastRaycastHit.point, spawnerEspecial.transform.rotation);
+                Instantiate(spawnerEspecial, lastRaycastHit.point, spawnerEspecial.transform.rotation);
                 MagiaAreaDeFogo.ValorEspecialCharge = 0;
                 MagiaAreaDeFogo.Ativar = false;
             }
             else if (GetLockedObject() == null)
             {
-                GameObject bol2 = Instantiate(spawnerEspecial, Position, spawnerEspecial.transform.rotation);
+                Instantiate(spawnerEspecial, Position, spawnerEspecial.transform.rotation);
                 MagiaAreaDeFogo.ValorEspecialCharge = 0;
                 MagiaAreaDeFogo.Ativar = false;
             }
