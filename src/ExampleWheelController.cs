@@ -17,8 +17,6 @@ public class ExampleWheelController : MonoBehaviour
     void Start()
     {
         m_Rigidbody = GetComponent<Rigidbody>();
-        // Kept equal to the divisor below. Changing one without the other changes the motion
-        // scale.
         m_Rigidbody.maxAngularVelocity = 100f;
     }
 
@@ -36,7 +34,7 @@ public class ExampleWheelController : MonoBehaviour
         // forward at the same speed it appears as if the wheel is not moving at
         // all, while still exhibiting a high velocity which results in a very
         // strong motion blur)
-        float motionAmount = -m_Rigidbody.angularVelocity.x / 100f; // Divide by max angular velocity
+        float motionAmount = -m_Rigidbody.angularVelocity.x / m_Rigidbody.maxAngularVelocity;
 
         // Wheels are using the built-in vector buffer writer
         if (motionVectorRenderer)

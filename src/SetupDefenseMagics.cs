@@ -41,31 +41,31 @@ public class SetupDefenseMagics : MonoBehaviour
 
                 //UpSkill
                 GameManager.instance.VarSaves[8] = 40;
-                txtInfoUpUltimateMagic.text = $"Teleport ({40})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 break;
             case 1:
                 GameManager.instance.VarSaves[8] = 35;
-                txtInfoUpUltimateMagic.text = $"Teleport ({35})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 valueUpUltimateMagic = 2; //Valor de pontos pra upar
                 break;
             case 2:
                 GameManager.instance.VarSaves[8] = 30;
-                txtInfoUpUltimateMagic.text = $"Teleport ({30})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 valueUpUltimateMagic = 3; //Valor de pontos pra upar
                 break;
             case 3:
                 GameManager.instance.VarSaves[8] = 20;
-                txtInfoUpUltimateMagic.text = $"Teleport ({20})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 valueUpUltimateMagic = 5; //Valor de pontos pra upar
                 break;
             case 4:
                 GameManager.instance.VarSaves[8] = 15;
-                txtInfoUpUltimateMagic.text = $"Teleport ({15})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 valueUpUltimateMagic = 7; //Valor de pontos pra upar
                 break;
             case 5:
                 GameManager.instance.VarSaves[8] = 10;
-                txtInfoUpUltimateMagic.text = $"Teleport ({10})";
+                txtInfoUpUltimateMagic.text = $"Teleport ({GameManager.instance.VarSaves[8]})";
                 valueUpUltimateMagic = 10; //Valor de pontos pra upar
                 break;
         }
