@@ -8,8 +8,8 @@ public class BossZombie : MonoBehaviour
     public int score;
 
     /// <summary>
-    /// Starts at 125 health. That is already below Pimba's 150 threshold, so the first hit that
-    /// lands can start spawning.
+    /// Starts at 125 health. That is already below StartSpawnerZombie's 150 threshold, so the
+    /// first hit that lands can start spawning.
     /// </summary>
     public Enemy enemy = new Enemy(125f, 125f, true, false);
 
@@ -53,7 +53,7 @@ public class BossZombie : MonoBehaviour
         ExpSetup = GameObject.Find("EXP").GetComponent<Setexp>();
         LevelSetup = GameObject.Find("LevelCount").GetComponent<SetLevel>();
         // Integer Random.Range excludes the maximum, so this call comes 30 to 34 s after Start,
-        // unless a first hit cancels it in Pimba.
+        // unless a first hit cancels it in StartSpawnerZombie.
         Invoke("SetTriggerAttack", Random.Range(30, 35));
     }
 
@@ -95,7 +95,7 @@ public class BossZombie : MonoBehaviour
             HpBoss.Hp -= (damage + force);
 
             Change();
-            Pimba();
+            StartSpawnerZombie();
 
             //morte
             if (enemy.health <= 0)
@@ -116,7 +116,7 @@ public class BossZombie : MonoBehaviour
         }
     }
 
-    private void Pimba()
+    private void StartSpawnerZombie()
     {
         // Runs once, because the flag is cleared right after. The first spawn comes 5 to 9 s
         // later.
