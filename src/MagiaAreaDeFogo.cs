@@ -56,11 +56,11 @@ public class MagiaAreaDeFogo : MonoBehaviour
 
         chargeshooter.SetActive(false);
         // Adds 1 every 0.2 s, so recharging from 0 to 100 takes 20 s.
-        InvokeRepeating("CarregarMagiaTP", 0.2f, 0.2f);
+        InvokeRepeating("CarregarMagiaEspecial", 0.2f, 0.2f);
         PlayerControls.instance.IncrementEnergia();
     }
 
-    private void CarregarMagiaTP()
+    private void CarregarMagiaEspecial()
     {
         if (ValorEspecialCharge < 100)
             ValorEspecialCharge++;

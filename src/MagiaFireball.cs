@@ -27,13 +27,13 @@ public class MagiaFireball : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector3 fwd = pos.position;
+        Vector3 origin = pos.position;
         Vector3 _forward = Camera.main.transform.forward;
 
         // Casts from pos along the camera's forward, up to 10 units.
-        if (Physics.Raycast(fwd, _forward, out hit, range))
+        if (Physics.Raycast(origin, _forward, out hit, range))
         {
-            Debug.DrawRay(fwd, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
+            Debug.DrawRay(origin, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
             // A target on either layer triggers a shot on every physics step while it stays in the
             // ray.
             if (hit.collider.gameObject.layer == GameManager.instance.CountLayer[0] | hit.collider.gameObject.layer == GameManager.instance.CountLayer[7])
@@ -51,7 +51,7 @@ public class MagiaFireball : MonoBehaviour
         else
         {
             imgMira.color = Color.white;
-            Debug.DrawRay(fwd, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
+            Debug.DrawRay(origin, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             
         }
     }

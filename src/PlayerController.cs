@@ -320,11 +320,11 @@ public class PlayerController : MonoBehaviour
 
         if (other.gameObject.tag == "WaponBolaDeFogo")
         {
-            FireBallDamage grunt = other.GetComponent<FireBallDamage>();
-            if (grunt != null)
+            FireBallDamage fireball = other.GetComponent<FireBallDamage>();
+            if (fireball != null)
             {
                 FindObjectOfType<CameraShake>().shouldShake = true;
-                TakeDamage(grunt.damage, grunt.force);
+                TakeDamage(fireball.damage, fireball.force);
                 // The push follows the fireball's forward direction, scaled by _knockBackForce
                 // (default 4).
                 KnockBack(other.gameObject, _knockBackForce);

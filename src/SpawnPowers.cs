@@ -8,25 +8,25 @@ public class SpawnPowers : MonoBehaviour
     [SerializeField]
     GameObject[] _powerOrbs;
 
-    int raflleOrb;
+    int raffleOrb;
 
     public void SpawnPickup(Vector3 pos)
     {
         // Ten outcomes 0 to 9: 4, 6 and 8 give orb 0 (30%), 3 gives orb 1, 5 gives orb 2 (10%
         // each), and the rest give nothing.
-        raflleOrb = Random.Range(0, 10);
+        raffleOrb = Random.Range(0, 10);
 
-        if (raflleOrb == 8 || raflleOrb == 4 || raflleOrb == 6 || raflleOrb == 8)
+        if (raffleOrb == 8 || raffleOrb == 4 || raffleOrb == 6 || raffleOrb == 8)
         {
             Instantiate(_powerOrbs[0], pos,
                             Quaternion.identity);
 
-        }else if(raflleOrb == 3)
+        }else if(raffleOrb == 3)
         {
             Instantiate(_powerOrbs[1], pos,
                             Quaternion.identity);
 
-        }else if(raflleOrb == 5)
+        }else if(raffleOrb == 5)
         {
             Instantiate(_powerOrbs[2], pos,
                             Quaternion.identity);

@@ -6,7 +6,7 @@ public class SpecialRayCast : MonoBehaviour
     public GameObject spawnerEspecial;
     public GameObject position;
     int LayeredMask;
-    Vector3 Position;
+    Vector3 pointAhead;
     public Camera Cam;
 
     private float range = 10.0f;
@@ -38,7 +38,7 @@ public class SpecialRayCast : MonoBehaviour
     {
         LayeredMask = 11;
         // This is the spot 10 units ahead of the main camera, used when the ray hits nothing.
-        Position = Camera.main.transform.position + Camera.main.transform.forward * range;
+        pointAhead = Camera.main.transform.position + Camera.main.transform.forward * range;
 
         // Fires only when the charge is exactly 100. Resetting the charge and Ativar afterwards
         // means one effect spawns per full charge.
@@ -54,7 +54,7 @@ public class SpecialRayCast : MonoBehaviour
             }
             else if (GetLockedObject() == null)
             {
-                Instantiate(spawnerEspecial, Position, spawnerEspecial.transform.rotation);
+                Instantiate(spawnerEspecial, pointAhead, spawnerEspecial.transform.rotation);
                 MagiaAreaDeFogo.ValorEspecialCharge = 0;
                 MagiaAreaDeFogo.Ativar = false;
             }
