@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The Gameplay scene (jobs 16-26), played through the program's commands.</summary>
+/// <summary>The Gameplay scene, played through the program's commands.</summary>
 public class GameplayTests : World
 {
     static Player P => PlayerControls.instance.player;
@@ -50,7 +50,7 @@ public class GameplayTests : World
 
     static float Fill(string image) => Find<Image>(image).fillAmount;
 
-    // ---- one test per job ----
+    // ---- what the scene offers ----
 
     [Fact]
     public void PlayerStatsComeFromTheSavesAndShowOnTheBars()

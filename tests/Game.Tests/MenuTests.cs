@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The Menu scene: jobs 1-15, then the rules and error paths they rest on.</summary>
+/// <summary>The Menu scene: what it offers, then the rules and error paths behind it.</summary>
 public class MenuTests : World
 {
     static GameManager Gm => GameManager.instance;
@@ -44,7 +44,7 @@ public class MenuTests : World
         Program.Boot();
     }
 
-    // ---- jobs ----
+    // ---- what the scene offers ----
 
     [Fact]
     public void StartUpWritesDefaultsLoadsThemTicksClockPlaysMusicAndInitsAds()

@@ -5,7 +5,7 @@ using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 27-37: orbs, enemy attacks, upgrades, pause, sound, ads, weapons, the older
+/// <summary>Orbs, enemy attacks, upgrades, pause, sound, ads, weapons, the older
 /// controller, the boss level and the two library pieces.</summary>
 public class WorldTests : World
 {
