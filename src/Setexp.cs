@@ -29,8 +29,8 @@ public class Setexp : MonoBehaviour
     }
     public void SetupEXP()
     {        
-        // The casts avoid integer division, which would show 0 until the bar is full. With 50 of
+        // The cast avoids integer division, which would show 0 until the bar is full. With 50 of
         // 100 experience, the bar fills half.
-        Image_exp.fillAmount = (float)GameManager.instance.VarSaves[9] / (float)GameManager.instance.VarSaves[10];
+        Image_exp.fillAmount = (float)GameManager.instance.VarSaves[9] / GameManager.instance.VarSaves[10];
     }
 }
